@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public class SFun{
+public static class SFun{
 
     /// <summary>
     /// Searches the whole subtree, including inactive objects and the root itself; the first name
     /// match wins, and null means none.
     /// </summary>
-    public static GameObject getChildGameObject(GameObject fromGameObject, string withName)
+    public static GameObject getChildGameObject(this GameObject fromGameObject, string withName)
     {
         Component[] atransform;
         atransform = fromGameObject.transform.GetComponentsInChildren<Transform>(true);

@@ -1,0 +1,6 @@
+public enum ToogleStatus
+{
+    @lock,
+    selected,
+    notSelected,
+}

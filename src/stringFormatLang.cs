@@ -1,0 +1,5 @@
+public enum stringFormatLang
+{
+    English,
+    Russian,
+}
