@@ -314,6 +314,7 @@ namespace StandIn
         internal static bool building;
         internal static int frameCount;
         public static bool QuitRequested { get; internal set; }
+        public static IEnumerable<GameObject> Objects => objects;
 
         // Makes a prefab: kept out of the scene until instantiated.
         public static GameObject Prefab(GameObject go)

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static float Angle(Vector2 from, Vector2 to) => Vector3.Angle(from, to);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => $"({x + 0f:0.##}, {y + 0f:0.##})";
     }
 
     public struct Vector3
@@ -40,7 +40,7 @@ namespace UnityEngine
             return d < 1e-10f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg);
         }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
+        public override string ToString() => $"({x + 0f:0.##}, {y + 0f:0.##}, {z + 0f:0.##})";
     }
 
     public struct Quaternion
