@@ -71,13 +71,17 @@ public class ShowUnityAd : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes 1 under the button name, the same key Selector reads, and then refreshes that button.
-    /// GameObject.Find skips inactive objects, so the button must be active.
+    /// Writes 1 under the object name, the same key Selector and CarToogle read, and then refreshes
+    /// that level button or toggle. GameObject.Find skips inactive objects, so it must be active.
     /// </summary>
     void ADSSetParams()
     {
         PlayerPrefs.SetInt(tempUnlockObject, 1);		
-		GameObject.Find(tempUnlockObject).GetComponent<Selector>().Unlocker();
+		GameObject unlocked = GameObject.Find(tempUnlockObject);
+		if (unlocked.GetComponent<Selector>() != null)
+			unlocked.GetComponent<Selector>().Unlocker();
+		else
+			unlocked.GetComponent<CarToogle>().Unlock();
     }
 
     /// <summary>
