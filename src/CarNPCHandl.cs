@@ -6,6 +6,7 @@ public class CarNPCHandl : MonoBehaviour {
     public PathSplines path;
 
     private bool isPouse;
+    private IEnumerator crashWait;
 
     /// <summary>
     /// Stop radius in world units. At exactly this distance the car drives on.
@@ -22,13 +23,15 @@ public class CarNPCHandl : MonoBehaviour {
         {
             SoundController.Instance.PlayNotPlaying("crash", false);
             if (path == null) return;
-            StopCoroutine(stoper());
+            // A new crash restarts the 4 s wait.
+            if (crashWait != null) StopCoroutine(crashWait);
             if (!isPouse)
             {
                 isPouse = true;
                 path.Pause();
             }
-            StartCoroutine(stoper());
+            crashWait = stoper();
+            StartCoroutine(crashWait);
         }
     }
 
@@ -50,7 +53,8 @@ public class CarNPCHandl : MonoBehaviour {
 
         else
         {
-            if (isPouse)
+            // After a crash the car waits the 4 s out even when the player has left.
+            if (isPouse && crashWait == null)
             {
                 isPouse = false;
                 path.NonPause();
@@ -61,8 +65,8 @@ public class CarNPCHandl : MonoBehaviour {
     IEnumerator stoper()
     {
         yield return new WaitForSeconds(4f);
-        // Resume only if still paused, since FixedUpdate may already have resumed the path during
-        // the four seconds.
+        crashWait = null;
+        // Resume only if still paused. While the player is near, FixedUpdate pauses the path again.
         if (isPouse)
         {
             isPouse = false;

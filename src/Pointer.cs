@@ -116,8 +116,8 @@ public class Pointer : MonoBehaviour
 	}
 
     /// <summary>
-    /// Frees the point that holds target and spawns a replacement, so each collected coin is
-    /// swapped for one new coin.
+    /// Spawns a replacement while the point that holds target is still taken, then frees that
+    /// point, so each collected coin is swapped for one new coin at another point.
     /// </summary>
     public void DestroyER(GameObject target)
     {
@@ -129,12 +129,11 @@ public class Pointer : MonoBehaviour
 			return;
 		}
 		Destroy(target);
+		CreateCoin();
 		temp.isInst = false;
 		temp.CoinObject = null;
 		// Clearing the target lets the coroutine's null check adopt another coin.
 		if (ActualGameObject == target) {ActualGameObject = null;}
-
-		CreateCoin();
     }
 
 	// Update is called once per frame

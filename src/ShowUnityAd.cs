@@ -42,6 +42,7 @@ public class ShowUnityAd : MonoBehaviour
         if (Advertisement.IsReady(ZoneID))
         {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
         }        
         else
         {

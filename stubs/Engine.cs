@@ -299,7 +299,7 @@ namespace UnityEngine.SceneManagement
             build[index].Value();
             StandIn.Engine.building = false;
             foreach (MonoBehaviour b in StandIn.Engine.behaviours.ToArray())
-                if (b.gameObject.activeInHierarchy) StandIn.Engine.Switch(b, true);
+                if (!b.awoken && b.gameObject.activeInHierarchy) StandIn.Engine.Switch(b, true);
         }
     }
 }
