@@ -33,7 +33,9 @@ public static class Program
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         string name = words.Length > 1 ? words[1] : null;
-        if (!words.Skip(words[0] == "tilt" || words[0] == "wait" ? 1 : 2).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
+        // Every command but show names an object, a key or a number; numbers follow it.
+        bool numbersOnly = words[0] == "tilt" || words[0] == "wait";
+        if (name == null && words[0] != "show" || !words.Skip(numbersOnly ? 1 : 2).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
             || words[0] == "key" && !Enum.TryParse(name, out KeyCode _))
             words[0] = "help";
         float[] numbers = words.Skip(2).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
@@ -68,7 +70,7 @@ public static class Program
                 Show(name);
                 break;
             default:
-                Console.WriteLine("commands: click, down, up, drag, key, tilt, wait, show");
+                Console.WriteLine("commands: click NAME, down NAME [X Y], up NAME [X Y], drag NAME X Y, key Escape, tilt X, wait SECONDS, show [NAME]");
                 return;
         }
         Engine.Frame();

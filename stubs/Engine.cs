@@ -26,7 +26,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && Dead(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)((GameObject)(Object)original).Clone(null);
 
@@ -59,7 +58,6 @@ namespace UnityEngine
                 AddComponent(type);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !prefab && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -271,7 +269,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
@@ -294,7 +291,7 @@ namespace UnityEngine.SceneManagement
             pending = -1;
             foreach (GameObject go in StandIn.Engine.objects.Where(o => o.transform.parent == null && !o.keep).ToArray())
                 go.DestroyNow();
-            active = new Scene { name = build[index].Key, buildIndex = index };
+            active = new Scene { name = build[index].Key };
             StandIn.Engine.building = true;
             build[index].Value();
             StandIn.Engine.building = false;

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -156,6 +155,5 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
-        public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
     }
 }

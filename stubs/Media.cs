@@ -142,7 +142,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration }
 
     public class Rigidbody : Component
     {

@@ -85,7 +85,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { LinuxPlayer, Android }
 
-    public enum UserAuthorization { WebCam, Microphone }
+    public enum UserAuthorization { WebCam }
 
     public static class Application
     {
