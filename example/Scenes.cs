@@ -195,7 +195,7 @@ static class Scenes
         Picture("wheel", menu, 1000, 200).AddComponent<Wheel>();
         for (int i = 0; i < 3; i++)
         {
-            GameObject cabin = Make("cabin" + i, menu);
+            GameObject cabin = Hidden("cabin" + i, menu);
             Picture("speed_arrow", cabin);
             Picture("taho_arrow", cabin);
             Picture("wheel_inner", cabin);

@@ -12,7 +12,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static float Angle(Vector2 from, Vector2 to) => Vector3.Angle(from, to);
-        public override string ToString() => $"({x + 0f:0.##}, {y + 0f:0.##})";
+        public override string ToString() => FormattableString.Invariant($"({x + 0f:0.##}, {y + 0f:0.##})");
     }
 
     public struct Vector3
@@ -39,7 +39,7 @@ namespace UnityEngine
             return d < 1e-10f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg);
         }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-        public override string ToString() => $"({x + 0f:0.##}, {y + 0f:0.##}, {z + 0f:0.##})";
+        public override string ToString() => FormattableString.Invariant($"({x + 0f:0.##}, {y + 0f:0.##}, {z + 0f:0.##})");
     }
 
     public struct Quaternion
@@ -109,7 +109,7 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
+        public override string ToString() => FormattableString.Invariant($"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})");
     }
 
     public struct Color32
