@@ -65,7 +65,7 @@ namespace UnityEngine
         public byte[] EncodeToPNG()
         {
             byte[] rgba = Enumerable.Range(0, height).Reverse()
-                .SelectMany(y => pixels.Skip(y * width).Take(width))
+                .SelectMany(y => GetPixels(0, y, width, 1))
                 .SelectMany(c => { Color32 b = c; return new[] { b.r, b.g, b.b, b.a }; }).ToArray();
             var png = new MemoryStream();
             new ImageWriter().WritePng(rgba, width, height, ColorComponents.RedGreenBlueAlpha, png);
