@@ -54,11 +54,9 @@ public class SoundManager : MonoBehaviour {
         if(loop)
             selectedSound.loop = loop;
 
-        // Mute is applied as volume when a sound plays, while SetMute uses the mute flag instead.
-        if(isMute)
-            selectedSound.volume = 0;
-        else
-            selectedSound.volume = 1;
+        // Mute is applied through the mute flag, the same as SetMute does.
+        selectedSound.mute = isMute;
+        selectedSound.volume = 1;
 
         selectedSound.pitch = pitch;
 

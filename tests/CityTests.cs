@@ -293,6 +293,10 @@ public class CityTests
         Assert.True(manager.IsPlaying("horn"));
         manager.SetMute(true);
         Assert.True(loaded.mute);
+        manager.Play("horn", true);
+        manager.SetMute(false);
+        Assert.False(loaded.mute);
+        Assert.Equal(1, loaded.volume);
         Run.Play("click back");
         Assert.False(loaded.isPlaying);
     }
