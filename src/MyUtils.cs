@@ -69,18 +69,15 @@ public static class MyUtils
     /// </summary>
     public static void ToGray(this Image img, float time)
     {
-        Color a = img.color;
-        img.color = Color.Lerp(Color.gray, a, time);
+        img.color = Color.Lerp(Color.gray, img.color, time);
     }
     public static void ToWhite(this Image img, float time)
     {
-        Color a = img.color;
-        img.color = Color.Lerp(Color.white, a, time);
+        img.color = Color.Lerp(Color.white, img.color, time);
     }
     public static void ToColor(this Image img, Color color, float time)
     {
-        Color a = img.color;
-        img.color = Color.Lerp(color, a, time);
+        img.color = Color.Lerp(color, img.color, time);
     }
 	/// <summary>
 	/// Bools are stored as 1 or 0. LoadBool treats only 1 as true and saves false for a missing
@@ -88,8 +85,7 @@ public static class MyUtils
 	/// </summary>
 	public static void SaveBool(string name, bool value)
 	{
-		int convert = value ? 1 : 0;
-		PlayerPrefs.SetInt(name, convert);
+		PlayerPrefs.SetInt(name, value ? 1 : 0);
 	}
 
 	public static bool LoadBool(string name)
@@ -99,7 +95,6 @@ public static class MyUtils
 			SaveBool(name, false);
 			return false;
 		}
-		int sound = PlayerPrefs.GetInt(name);
-		return (sound == 1);
+		return PlayerPrefs.GetInt(name) == 1;
 	}
 }

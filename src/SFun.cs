@@ -12,9 +12,7 @@ public static class SFun{
     /// </summary>
     public static GameObject getChildGameObject(this GameObject fromGameObject, string withName)
     {
-        Component[] atransform;
-        atransform = fromGameObject.transform.GetComponentsInChildren<Transform>(true);
-        foreach (Transform t in atransform)
+        foreach (Transform t in fromGameObject.transform.GetComponentsInChildren<Transform>(true))
         {
             if (t.gameObject.name == withName) return t.gameObject;
         }
@@ -57,8 +55,7 @@ public static class SFun{
     /// </summary>
     public static string ColorToHex(Color32 color)
     {
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
     /// <summary>
     /// Expects eight hex digits in RRGGBBAA order, e.g. "FF800080"; fewer characters throw.
@@ -101,8 +98,8 @@ public static class SFun{
    /// </summary>
    public static Vector2 getSizeGameObject(GameObject go)
     {
-       float fWidth = (float)Screen.width * ((float)go.GetComponent<RectTransform>().anchorMax.x - (float)go.GetComponent<RectTransform>().anchorMin.x);
-       float fHeight = (float)Screen.height * ((float)go.GetComponent<RectTransform>().anchorMax.y - (float)go.GetComponent<RectTransform>().anchorMin.y);
+       float fWidth = Screen.width * (go.GetComponent<RectTransform>().anchorMax.x - go.GetComponent<RectTransform>().anchorMin.x);
+       float fHeight = Screen.height * (go.GetComponent<RectTransform>().anchorMax.y - go.GetComponent<RectTransform>().anchorMin.y);
 
         return new Vector2(fWidth, fHeight);
     }
@@ -113,10 +110,10 @@ public static class SFun{
     /// </summary>
     public static Vector2 getSizeGameObjectChild(GameObject goParent,GameObject goChild)
     {
-        float fWidth = (float)Screen.width * ((float)goChild.GetComponent<RectTransform>().anchorMax.x - (float)goChild.GetComponent<RectTransform>().anchorMin.x) *
-            ((float)goParent.GetComponent<RectTransform>().anchorMax.x - (float)goParent.GetComponent<RectTransform>().anchorMin.x);
-        float fHeight = (float)Screen.height * ((float)goChild.GetComponent<RectTransform>().anchorMax.y - (float)goChild.GetComponent<RectTransform>().anchorMin.y) *
-        ((float)goParent.GetComponent<RectTransform>().anchorMax.y - (float)goParent.GetComponent<RectTransform>().anchorMin.y);
+        float fWidth = Screen.width * (goChild.GetComponent<RectTransform>().anchorMax.x - goChild.GetComponent<RectTransform>().anchorMin.x) *
+            (goParent.GetComponent<RectTransform>().anchorMax.x - goParent.GetComponent<RectTransform>().anchorMin.x);
+        float fHeight = Screen.height * (goChild.GetComponent<RectTransform>().anchorMax.y - goChild.GetComponent<RectTransform>().anchorMin.y) *
+        (goParent.GetComponent<RectTransform>().anchorMax.y - goParent.GetComponent<RectTransform>().anchorMin.y);
 
         return new Vector2(fWidth, fHeight);
     }

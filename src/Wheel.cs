@@ -82,6 +82,6 @@ public class Wheel : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointerU
 	/// Maps the ±180 range to -1..1, e.g. 90 degrees gives 0.5.
 	/// </summary>
 	public float GetRotationNorm(){
-		return currentAngle/(180);
+		return currentAngle/180;
 	}
 }
