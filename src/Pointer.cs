@@ -31,8 +31,8 @@ public class Pointer : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForEndOfFrame();
-			List<pointer> tempObj = GetPointList();
-			foreach (pointer element in tempObj	)
+			List<pointer> coinPoints = GetPointList();
+			foreach (pointer element in coinPoints	)
 			{
                 if (element == null || element.CoinObject == null)
                 {
@@ -44,7 +44,7 @@ public class Pointer : MonoBehaviour
 				}
 				// Switches only when the candidate is strictly closer, so on a tie the current
 				// target stays.
-				if (dist(carTransform.transform.position, element.CoinObject.transform.position, ActualGameObject.transform.position ))
+				if (isCloser(carTransform.position, element.CoinObject.transform.position, ActualGameObject.transform.position ))
 				{
 					ActualGameObject = element.CoinObject;
 				}
@@ -53,7 +53,7 @@ public class Pointer : MonoBehaviour
 		}
 	}
 
-	private bool dist(Vector3 playerPos, Vector3 coinPos, Vector3 actualCoinPos)
+	private bool isCloser(Vector3 playerPos, Vector3 coinPos, Vector3 actualCoinPos)
 	{
 		float a = Vector3.Distance(playerPos, coinPos);
 		float b = Vector3.Distance(playerPos, actualCoinPos);
@@ -70,22 +70,22 @@ public class Pointer : MonoBehaviour
     /// </summary>
     public void CreateCoin()
     {
-		GameObject tempobj = GetrandomObject();
-		if (tempobj == null)
+		GameObject freePoint = GetrandomObject();
+		if (freePoint == null)
 		{
 			return;
 		}
-		var t = ActualObjectlist.FirstOrDefault(el => el.ActualPoints == tempobj);
-		if (t != null)
+		var point = ActualObjectlist.FirstOrDefault(el => el.ActualPoints == freePoint);
+		if (point != null)
 		{
-			t.isInst = true;
+			point.isInst = true;
 		}		
 		var coin = Instantiate<GameObject>(CoinPrefab.RandomElement());
-		if (t != null)
+		if (point != null)
 		{
-			t.CoinObject = coin;
+			point.CoinObject = coin;
 		}
-		coin.transform.position = tempobj.transform.position;
+		coin.transform.position = freePoint.transform.position;
     }
 
 	private GameObject GetrandomObject()
@@ -122,7 +122,7 @@ public class Pointer : MonoBehaviour
     public void DestroyER(GameObject target)
     {
 
-		var temp = ActualObjectlist.FirstOrDefault(el => el.CoinObject == target);
+		var point = ActualObjectlist.FirstOrDefault(el => el.CoinObject == target);
 
 		if (target == null)
 		{
@@ -130,8 +130,8 @@ public class Pointer : MonoBehaviour
 		}
 		Destroy(target);
 		CreateCoin();
-		temp.isInst = false;
-		temp.CoinObject = null;
+		point.isInst = false;
+		point.CoinObject = null;
 		// Clearing the target lets the coroutine's null check adopt another coin.
 		if (ActualGameObject == target) {ActualGameObject = null;}
     }

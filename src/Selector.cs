@@ -27,8 +27,8 @@ public class Selector : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         if (PlayerPrefs.HasKey(gameObject.name))
         {
-            int a = PlayerPrefs.GetInt(gameObject.name);            
-            if (a == 0)
+            int saved = PlayerPrefs.GetInt(gameObject.name);            
+            if (saved == 0)
             {
                 isLock = true;
             }

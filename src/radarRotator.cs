@@ -7,7 +7,7 @@ public class radarRotator : MonoBehaviour
     public RectTransform radarLineRect;
     private Coroutine coro;
     public float stepTime = 0.01f;
-    private float cadrCauntRotateValue = 4f;
+    private float stepAngle = 4f;
     private void Start()
     {
         
@@ -30,7 +30,7 @@ public class radarRotator : MonoBehaviour
             var eulerAngles = radarLineRect.eulerAngles;
             eulerAngles = new Vector3(eulerAngles.x, eulerAngles.y, angle);
             radarLineRect.eulerAngles = eulerAngles;
-            angle -= cadrCauntRotateValue;
+            angle -= stepAngle;
             
             yield return new WaitForSeconds(stepTime);
         }
